@@ -33,7 +33,7 @@ class Uninstaller {
             // begins.
             var psi = new ProcessStartInfo {
                 FileName = "powershell.exe",
-                Arguments = "-NoProfile -ExecutionPolicy Bypass -WindowStyle Hidden -File \"" + tmp + "\"",
+                Arguments = "-NoProfile -ExecutionPolicy Bypass -WindowStyle Hidden -File \"" + tmp + "\" \"" + dir + "\"",
                 WorkingDirectory = Path.GetTempPath(),
                 WindowStyle = ProcessWindowStyle.Hidden,
                 UseShellExecute = true
